@@ -114,10 +114,9 @@ namespace ScreenMirrorSink
             {
                 if (disposing)
                 {
+                    // Only an explicit Dispose removes the dialog, never the finalizer thread.
+                    RemoveAlertDialog();
                 }
-                // This sits outside the disposing branch, so it runs from both Dispose and the
-                // finalizer.
-                RemoveAlertDialog();
                 disposedValue = true;
             }
         }

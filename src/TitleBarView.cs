@@ -174,6 +174,7 @@ namespace ScreenMirrorSink
         {
             // Only Y moves: 0 is fully in view, -120 fully above.
             int targetPosition = show ? ShowAnimationPosition : HideAnimationPosition;
+            showHideAnimation.Clear();
             showHideAnimation.AnimateTo(titleBar, "PositionY", targetPosition);
             showHideAnimation.Play();
             isAnimating = true;

@@ -34,15 +34,21 @@ namespace Tizen.NUI
         public event EventHandler Finished;
 
         /// <summary>
-        /// Calls are kept in order; each Play sets all of them.
+        /// Calls are kept in order until Clear; each Play sets all of them.
         /// </summary>
         public void AnimateTo(View target, string property, object destinationValue)
         {
             targets.Add((target, property, destinationValue));
         }
 
+        public void Clear()
+        {
+            targets.Clear();
+        }
+
         public void Play()
         {
+            Console.WriteLine("animation: " + targets.Count + " animator(s) play");
             Tizen.Applications.Application.Post(() =>
             {
                 foreach ((View target, string property, object value) in targets)

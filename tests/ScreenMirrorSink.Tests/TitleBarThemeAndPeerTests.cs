@@ -15,6 +15,7 @@ namespace ScreenMirrorSink.Tests
                 "touch\nwait 600\nscreen\nwait 3200\nscreen\ntouch\nwait 600\nclick BackButton\nscreen\n");
 
             Assert.Contains("console: no shown button BackButton", output);
+            Assert.DoesNotContain("animation: 2 animator(s)", output);
             string[] screens = SinkProgram.Screens(output);
             Assert.Equal(4, screens.Length);
             Assert.Contains(SinkProgram.ShownTitleBar, screens[0]);
