@@ -105,7 +105,7 @@ namespace ScreenMirrorSink
             IEnumerable<WiFiDirectPeer> peers = GetConnectDeviceList();
             foreach (WiFiDirectPeer peer in peers)
             {
-                Log.Error("SCREEN_MIRROR", "Peer Name: " + peer.Name + ", IP Add: " + peer.IpAddress + ", Connected State: " + peer.IsConnected);
+                Log.Error(AppConstants.LogTag, "Peer Name: " + peer.Name + ", IP Add: " + peer.IpAddress + ", Connected State: " + peer.IsConnected);
             }
         }
 
@@ -134,17 +134,17 @@ namespace ScreenMirrorSink
 
         private void OnPeerFound(object sender, PeerFoundEventArgs e)
         {
-            Log.Error("SCREEN_MIRROR", "Peer Found Error: " + e.Error);
-            Log.Error("SCREEN_MIRROR", "DiscoveryState: " + e.DiscoveryState);
+            Log.Error(AppConstants.LogTag, "Peer Found Error: " + e.Error);
+            Log.Error(AppConstants.LogTag, "DiscoveryState: " + e.DiscoveryState);
             if (e.Error == WiFiDirectError.None)
             {
-                Log.Error("SCREEN_MIRROR", e.Peer.Name +", " + e.Peer.IpAddress + ", " + e.Peer.MacAddress + ", " + e.Peer.IsConnected);
+                Log.Error(AppConstants.LogTag, e.Peer.Name +", " + e.Peer.IpAddress + ", " + e.Peer.MacAddress + ", " + e.Peer.IsConnected);
             }
         }
 
         private void OnStateChanged(object sender, StateChangedEventArgs e)
         {
-            Log.Error("SCREEN_MIRROR", "Current State: " + e.State);
+            Log.Error(AppConstants.LogTag, "Current State: " + e.State);
             // The cache is rebuilt fully on each Connected state, so peers that left drop out;
             // DeviceConnected fires even when the list ends up empty.
             if (e.State == WiFiDirectState.Connected) {
@@ -153,31 +153,31 @@ namespace ScreenMirrorSink
                 foreach (WiFiDirectPeer peer in peers) {
                     peerInfoList.Add(new PeerInfo(peer));
                 }
-                Log.Info("SCREEN_MIRROR", "Connected peer count: " + peerInfoList.Count);
+                Log.Info(AppConstants.LogTag, "Connected peer count: " + peerInfoList.Count);
                 DeviceConnected?.Invoke(this, new EventArgs());
             }
         }
 
         private void OnDiscoveryStateChanged(object sender, DiscoveryStateChangedEventArgs e)
         {
-            Log.Error("SCREEN_MIRROR", "Discovery Error: " + e.Error);
-            Log.Error("SCREEN_MIRROR", "DiscoveryState: " + e.DiscoveryState);
+            Log.Error(AppConstants.LogTag, "Discovery Error: " + e.Error);
+            Log.Error(AppConstants.LogTag, "DiscoveryState: " + e.DiscoveryState);
         }
 
         private void OnConnectionStateChanged(object sender, ConnectionStatusChangedEventArgs e)
         {
-            Log.Error("SCREEN_MIRROR", "Connection Error: "+ e.Error);
-            Log.Error("SCREEN_MIRROR", "Connection State: " + e.ConnectionState);
+            Log.Error(AppConstants.LogTag, "Connection Error: "+ e.Error);
+            Log.Error(AppConstants.LogTag, "Connection State: " + e.ConnectionState);
         }
 
         private void OnDeviceStatusChanged(object sender, DeviceStateChangedEventArgs e)
         {
-            Log.Error("SCREEN_MIRROR", "DeviceState Error: " + e.Error);
-            Log.Error("SCREEN_MIRROR", "DeviceState: " + e.DeviceState);
+            Log.Error(AppConstants.LogTag, "DeviceState Error: " + e.Error);
+            Log.Error(AppConstants.LogTag, "DeviceState: " + e.DeviceState);
 
             if (e.DeviceState == WiFiDirectDeviceState.Activated)
             {
-                Log.Info("SCREEN_MIRROR", "Start setting up wifi direct display");
+                Log.Info(AppConstants.LogTag, "Start setting up wifi direct display");
                 SetupWifiDirectDisplay();
             }
         }
@@ -204,15 +204,15 @@ namespace ScreenMirrorSink
             }
             catch (InvalidOperationException e)
             {
-                Log.Error("SCREEN_MIRROR", "Invalid operation null: " + e.Message);
+                Log.Error(AppConstants.LogTag, "Invalid operation null: " + e.Message);
             }
             catch (UnauthorizedAccessException e)
             {
-                Log.Error("SCREEN_MIRROR", "Unauthorized access: " + e.Message);
+                Log.Error(AppConstants.LogTag, "Unauthorized access: " + e.Message);
             }
             catch (NotSupportedException e)
             {
-                Log.Error("SCREEN_MIRROR", "Not supported access: " + e.Message);
+                Log.Error(AppConstants.LogTag, "Not supported access: " + e.Message);
             }
         }
         private IEnumerable<WiFiDirectPeer> GetConnectDeviceList()
