@@ -21,13 +21,13 @@ namespace ScreenMirrorSink
             // arrives.
             currentState = Multimedia.Remoting.ScreenMirroringState.Initialized;
             screenMirroring.StateChanged += OnScreenMirroringStateChange;
-            screenMirroring.ErrorOccurred += OnScreenMirroringErrorOccured;
+            screenMirroring.ErrorOccurred += OnScreenMirroringErrorOccurred;
         }
 
         /// <summary>
         /// Errors are only logged. CurrentState stays at the last reported state.
         /// </summary>
-        void OnScreenMirroringErrorOccured(object sender, Multimedia.Remoting.ScreenMirroringErrorOccurredEventArgs e)
+        void OnScreenMirroringErrorOccurred(object sender, Multimedia.Remoting.ScreenMirroringErrorOccurredEventArgs e)
         {
             Log.Error(AppConstants.LogTag, "Screen Mirroring error occurred: " + e.Error.ToString());
         }

@@ -17,7 +17,7 @@ namespace ScreenMirrorSink
         private TextLabel titleLabel;
         private TextLabel contentLabel;
         public event EventHandler<PermissionEventHandlerArgs> PermissionRequest;
-        private Button cancelbutton;
+        private Button cancelButton;
         private Button allowButton;
 
 
@@ -54,12 +54,12 @@ namespace ScreenMirrorSink
 
             container.Add(contentLabel);
 
-            cancelbutton = new Button("CancelButton")
+            cancelButton = new Button("CancelButton")
             {
                 ThemeChangeSensitive = true,
             };
-            cancelbutton.TextLabel.FontStyle = UIConstants.AllNormal;
-            cancelbutton.Clicked += OnCanelClicked;
+            cancelButton.TextLabel.FontStyle = UIConstants.AllNormal;
+            cancelButton.Clicked += OnCancelClicked;
 
             allowButton = new Button()
             {
@@ -71,7 +71,7 @@ namespace ScreenMirrorSink
             {
                 TitleContent = titleLabel,
                 Content = container,
-                Actions = new List<View>() { cancelbutton, allowButton },
+                Actions = new List<View>() { cancelButton, allowButton },
             };
             Window.Instance.Add(alertDialog);
         }
@@ -91,7 +91,7 @@ namespace ScreenMirrorSink
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnCanelClicked(object sender, Tizen.NUI.Components.ClickedEventArgs e)
+        private void OnCancelClicked(object sender, Tizen.NUI.Components.ClickedEventArgs e)
         {
             PermissionRequest?.Invoke(this, new PermissionEventHandlerArgs(RequestPermission.Deny));
         }

@@ -16,13 +16,13 @@ namespace ScreenMirrorSink
         public event EventHandler<EventArgs> DeviceConnected;
         public WifiDirectController()
         {
-            WiFiDirectManager.DeviceStateChanged += OnDeviceStatusChanged;
-            WiFiDirectManager.ConnectionStatusChanged += OnConnectionStateChanged;
+            WiFiDirectManager.DeviceStateChanged += OnDeviceStateChanged;
+            WiFiDirectManager.ConnectionStatusChanged += OnConnectionStatusChanged;
             WiFiDirectManager.DiscoveryStateChanged += OnDiscoveryStateChanged;
             WiFiDirectManager.StateChanged += OnStateChanged;
             WiFiDirectManager.PeerFound += OnPeerFound;
 
-            // Activation is asynchronous; display setup happens in OnDeviceStatusChanged when the
+            // Activation is asynchronous; display setup happens in OnDeviceStateChanged when the
             // Activated state arrives.
             WiFiDirectManager.Activate();
             // Created after Activate, so a state event arriving that early would find the list
@@ -164,13 +164,13 @@ namespace ScreenMirrorSink
             Log.Error(AppConstants.LogTag, "DiscoveryState: " + e.DiscoveryState);
         }
 
-        private void OnConnectionStateChanged(object sender, ConnectionStatusChangedEventArgs e)
+        private void OnConnectionStatusChanged(object sender, ConnectionStatusChangedEventArgs e)
         {
             Log.Error(AppConstants.LogTag, "Connection Error: "+ e.Error);
             Log.Error(AppConstants.LogTag, "Connection State: " + e.ConnectionState);
         }
 
-        private void OnDeviceStatusChanged(object sender, DeviceStateChangedEventArgs e)
+        private void OnDeviceStateChanged(object sender, DeviceStateChangedEventArgs e)
         {
             Log.Error(AppConstants.LogTag, "DeviceState Error: " + e.Error);
             Log.Error(AppConstants.LogTag, "DeviceState: " + e.DeviceState);
