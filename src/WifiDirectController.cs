@@ -217,8 +217,7 @@ namespace ScreenMirrorSink
         }
         private IEnumerable<WiFiDirectPeer> GetConnectDeviceList()
         {
-            IEnumerable<WiFiDirectPeer> connectedPeers = WiFiDirectManager.GetConnectedPeers();
-            return connectedPeers;
+            return WiFiDirectManager.GetConnectedPeers();
         }
     }
 }
