@@ -104,7 +104,7 @@ namespace ScreenMirrorSink
             // once, behind disposedValue.
             alertDialog = null;
         }
-        #region IDisposable end...
+        #region IDisposable
 
         private bool disposedValue;
 
